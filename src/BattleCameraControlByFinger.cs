@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The battle camera, moved by the player's finger.
+/// </summary>
+public class BattleCameraControlByFinger : MonoBehaviour {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Drives the player's car.
+/// </summary>
+public class MyCarControler : MonoBehaviour {
+}

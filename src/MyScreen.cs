@@ -1,0 +1,8 @@
+/// <summary>
+/// The screen a battle is entered from.
+/// </summary>
+public enum MyScreen {
+	challenge,
+	test,
+	quick
+}
