@@ -25,13 +25,14 @@ public static class BattleScene {
 		viewport.topLeft = child(viewport.gameObject, "topLeft", new Vector3(-8, 3, 0));
 		viewport.bottomRight = child(viewport.gameObject, "bottomRight", new Vector3(-4, -3, 0));
 
-		// The garage's car: a body with one weapon in its first hole, the second hole empty.
+		// The garage's car: a body whose first weapon hole is empty and whose second holds the player's
+		// second part of type 3.
 		GameObject player = new GameObject("player");
 		player.AddComponent<Rigidbody>();
 		AssembleCenter.player = player;
 		AssembleCenter.car = child(player, "car", new Vector3(0, 0.3f, 0)).gameObject;
 		child(AssembleCenter.car, "exhaust", new Vector3(0, 0, -1)).gameObject.AddComponent<ParticleSystem>();
-		AssembleCenter.currentBluePrint = new BluePrint(new CarBodyInfo(2), new int[]{3, -1}, new int[]{1, 0});
+		AssembleCenter.currentBluePrint = new BluePrint(new CarBodyInfo(2), new int[]{-1, 3}, new int[]{0, 1});
 		AssembleCenter.currentCarHp = 1000;
 		MyGameData.playerItemManager = new PlayerItemManager();
 		int kind = int.Parse(MyGameData.getKindByTyoeId(3));

@@ -12,7 +12,7 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		public string name;
+		public virtual string name { get; set; }
 		internal bool destroyed;
 
 		static bool dead(Object o) { return o is null || o.destroyed; }
@@ -102,6 +102,7 @@ namespace UnityEngine
 	public class Component : Object
 	{
 		public GameObject gameObject;
+		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public Transform transform { get { return gameObject.transform; } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
