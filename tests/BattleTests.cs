@@ -189,7 +189,7 @@ public class BattleTests
 	[Fact]
 	public void TimeRunningOutWithEnemiesLeftLoses()
 	{
-		Battle("challenge", 0);
+		BattleControlCenter battle = Battle("challenge", 0);
 		BattleScene.Run(123.9f);
 		Assert.Equal(BattleControlCenter.GameState.onGame, BattleControlCenter.myGameState);
 		BattleScene.Run(0.2f);
@@ -197,6 +197,7 @@ public class BattleTests
 		BattleControlCenter.ai_gameObjects.Clear();
 		BattleScene.Run(1);
 		Assert.Equal(BattleControlCenter.GameState.lose, BattleControlCenter.myGameState);
+		Assert.Equal(0, battle.currentWave);
 	}
 
 	[Fact]
