@@ -273,9 +273,9 @@ namespace UnityEngine
 		public static Object Load(string path, Type type)
 		{
 			string dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
-			string file = Directory.Exists(dir) ? Directory.GetFiles(dir).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == Path.GetFileName(path)) : null;
-			if (file == null) return null;
 			string name = Path.GetFileName(path);
+			string file = Directory.Exists(dir) ? Directory.GetFiles(dir).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == name) : null;
+			if (file == null) return null;
 			Object found;
 			switch (Path.GetExtension(file))
 			{
@@ -293,7 +293,10 @@ namespace UnityEngine
 		public static int NameToLayer(string layerName)
 		{
 			foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "ProjectSettings", "Layers.txt")))
-				if (line.Split(' ')[1] == layerName) return int.Parse(line.Split(' ')[0]);
+			{
+				string[] layer = line.Split(' ');
+				if (layer[1] == layerName) return int.Parse(layer[0]);
+			}
 			return -1;
 		}
 	}
