@@ -156,7 +156,7 @@ public class BattleControlCenter : MonoBehaviour {
 		// orient the car.
 		player.transform.localRotation = new Quaternion(0,0,0,0);
 		AssembleCenter.car.transform.localPosition = new Vector3(0,0,0);
-		AssembleCenter.car.transform.localRotation = new Quaternion(0,0,0,0);
+		AssembleCenter.car.transform.localRotation = new Quaternion(0,0,0,1);
 		
 		myCarControler = player.AddComponent("MyCarControler") as MyCarControler;
 		
@@ -427,7 +427,7 @@ public class BattleControlCenter : MonoBehaviour {
 		player.rigidbody.useGravity = true;
 		player.transform.localRotation = new Quaternion(0,0,0,0);
 		AssembleCenter.car.transform.localPosition = new Vector3(0,0,0);
-		AssembleCenter.car.transform.localRotation = new Quaternion(0,0,0,0);
+		AssembleCenter.car.transform.localRotation = new Quaternion(0,0,0,1);
 		
 		myCarControler = player.AddComponent("MyCarControler") as MyCarControler;
 		
@@ -486,7 +486,7 @@ public class BattleControlCenter : MonoBehaviour {
 				
 				Debug.Log("boss_stage: " + boss_stage);
 				
-				AiBluePrint AiBluePrint = new AiBluePrint(boss_stage, float.Parse(MyGameData.totalLevelData[level][3]), float.Parse(MyGameData.totalLevelData[level][2]), "data/boss/" + nameOfAICars[j]);
+				AiBluePrint AiBluePrint = new AiBluePrint(boss_stage, float.Parse(MyGameData.totalLevelData[MyGameData.currentChallengeLevel][3]), float.Parse(MyGameData.totalLevelData[MyGameData.currentChallengeLevel][2]), "data/boss/" + nameOfAICars[j]);
 				totalAiCar[waveIdx][j] = new AiCar(AiBluePrint, new Vector3(0, -20-j*10, 0), new Vector3(0, 0, 0), "AI_CARS_"+j, true);
 				totalAiCar[waveIdx][j].car.SetActiveRecursively(false);
 				

@@ -78,6 +78,8 @@ public class BattleTests
 		GameObject enemy = (GameObject)BattleControlCenter.ai_gameObjects[0];
 		Assert.Equal(height, enemy.transform.position.y);
 		Assert.Equal(hp, enemy.GetComponent<CarFightData>().hp);
+		// The blueprints read the challenge level's own row, not the stage-local index's.
+		Assert.Equal(hp, ((AiCar)BattleControlCenter.ai_cars[0]).bluePrint.hp);
 		Assert.DoesNotContain("Flurry", log.ToString());
 	}
 
