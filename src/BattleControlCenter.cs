@@ -79,7 +79,7 @@ public class BattleControlCenter : MonoBehaviour {
 			Application.LoadLevel("scene_main");
 		}
 		
-		myCarHps = GameObject.Find("UI Root").GetComponent<car_hp>() as car_hp;
+		myCarHps = GameObject.Find("UI Root").GetComponent<car_hp>();
 		
 		Debug.Log("MyGameData.currentChallengeLevel: " + MyGameData.currentChallengeLevel);
 		
@@ -246,10 +246,8 @@ public class BattleControlCenter : MonoBehaviour {
 		
 		
 		
-		int id2 = 0 + thisStage;
-		
 		// Column 7 of the body item row for the stage is read as the boss's HP.
-		int playerTotalHp2 = int.Parse(MyGameData.totalBodyItemData[id2][7]);
+		int playerTotalHp2 = int.Parse(MyGameData.totalBodyItemData[thisStage][7]);
 		Debug.Log("enemyHp: " + playerTotalHp2);
 		bossData.setTotalHp(playerTotalHp2);
 		bossData.setHp(playerTotalHp2);
@@ -392,7 +390,6 @@ public class BattleControlCenter : MonoBehaviour {
 	void initGame(int level, string changjing)
 	{		
 		
-		string whichLeiTai = changjing;
 		string str = "data/levels/" + changjing + "/level_"+ (level+1);
 		
 		
@@ -573,24 +570,18 @@ public class BattleControlCenter : MonoBehaviour {
 		
 		
 		
-		AiBluePrint[] aiBluePrints = new AiBluePrint[numberOfEnemies];
 		
 		
 		for(int i=0; i < numberOfEnemies; i++)
 		{
 			Debug.Log("" + i);
 			
-			// This passes the global challenge level, while totalLevelData is indexed by it
-			// directly.
-			int   totalLevel =  (level/20)* 5 ;
-			
 			Vector3 pos = posOfAICars[i];
 			Vector3 eluer = rotationOfAICars[i];
 			
-			int ii = i;
 			// Indexes by currentWave, which is the same value as the wave parameter when passed by
 			// ref.
-			AiCar ai_car = totalAiCar[currentWave][ii];
+			AiCar ai_car = totalAiCar[currentWave][i];
 			
 			
 			
