@@ -118,19 +118,19 @@ public class BattleControlCenter : MonoBehaviour {
 		if(MyGameData.currentScreen == MyScreen.challenge  || MyGameData.currentScreen == MyScreen.quick )
 		{
 			//Business-component_005: 单局_配件消耗
-			int holeNum0 = AssembleCenter.currentBluePrint.getCarBodyInfo().getHoleNum();
-			for(int i=0; i<holeNum0; i++)
+			int holeNum = AssembleCenter.currentBluePrint.getCarBodyInfo().getHoleNum();
+			for(int i=0; i<holeNum; i++)
 			{
-				int type_id0 = AssembleCenter.currentBluePrint.getWeaponTypeID(i);
-				int object_id0 =  AssembleCenter.currentBluePrint.getItemID(i);
-				if(type_id0 != -1)
+				int type_id = AssembleCenter.currentBluePrint.getWeaponTypeID(i);
+				int object_id =  AssembleCenter.currentBluePrint.getItemID(i);
+				if(type_id != -1)
 				{
 					
-					int kind0 = int.Parse( MyGameData.getKindByTyoeId(type_id0));
+					int kind = int.Parse( MyGameData.getKindByTyoeId(type_id));
 					
-					// object_id0 indexes the player's item list of that kind, so the blueprint's
+					// object_id indexes the player's item list of that kind, so the blueprint's
 					// item ID must stay within that list's range.
-					PlayerItemData playerNowData = MyGameData.playerItemManager.getDataListByType(kind0)[object_id0];
+					PlayerItemData playerNowData = MyGameData.playerItemManager.getDataListByType(kind)[object_id];
 					Platform.Flurry_carComp_inter(playerNowData);
 				}
 			}
@@ -210,8 +210,8 @@ public class BattleControlCenter : MonoBehaviour {
 		int thisStage = setEnemyStageByCups(MyGameData.cup);
 		
 		Debug.Log("boss_id: " + boss_id);
-		AiBluePrint AiBluePrint = new AiBluePrint(thisStage,100, 100, "data/boss/boss_" + boss_id);
-		AiCar car = new AiCar(AiBluePrint, carPos, carEluer, "AI_CARS_"+0, false);
+		AiBluePrint aiBluePrint = new AiBluePrint(thisStage,100, 100, "data/boss/boss_" + boss_id);
+		AiCar car = new AiCar(aiBluePrint, carPos, carEluer, "AI_CARS_"+0, false);
 		
 		boss = car.car;
 		
@@ -247,10 +247,10 @@ public class BattleControlCenter : MonoBehaviour {
 		
 		
 		// Column 7 of the body item row for the stage is read as the boss's HP.
-		int playerTotalHp2 = int.Parse(MyGameData.totalBodyItemData[thisStage][7]);
-		Debug.Log("enemyHp: " + playerTotalHp2);
-		bossData.setTotalHp(playerTotalHp2);
-		bossData.setHp(playerTotalHp2);
+		int bossTotalHp = int.Parse(MyGameData.totalBodyItemData[thisStage][7]);
+		Debug.Log("enemyHp: " + bossTotalHp);
+		bossData.setTotalHp(bossTotalHp);
+		bossData.setHp(bossTotalHp);
 		
 		// Quick games are a single wave, so clearing the boss means a win.
 		totalWave = 1;
@@ -264,9 +264,9 @@ public class BattleControlCenter : MonoBehaviour {
 	/// <summary>
 	/// Puts every child on the given layer except particle systems, which are kept on layer 0.
 	/// </summary>
-	void setCarLayer(ref GameObject car0, int layer0)
+	void setCarLayer(ref GameObject car, int layer)
 	{
-		Transform[] children = car0.GetComponentsInChildren<Transform>();
+		Transform[] children = car.GetComponentsInChildren<Transform>();
 		foreach(Transform child in children)
 		{
 			
@@ -276,7 +276,7 @@ public class BattleControlCenter : MonoBehaviour {
 			}
 			else
 			{
-				child.gameObject.layer = layer0;
+				child.gameObject.layer = layer;
 			}
 			
 		}
@@ -355,29 +355,29 @@ public class BattleControlCenter : MonoBehaviour {
 	/// 14. For example, 660 gives 8 ± 1. Only the top cap is applied, so the lowest values are
 	/// unclamped.
 	/// </summary>
-	private int setEnemyStageByCups(int cup0)
+	private int setEnemyStageByCups(int cup)
 	{
 		int thisStage = 0;
 		
-		if(cup0 < 300)
+		if(cup < 300)
 		{
 			Debug.Log("thisStage: " + thisStage);
-			thisStage = cup0/60 ;
-			if(cup0 > 100)
+			thisStage = cup/60 ;
+			if(cup > 100)
 			{
 				int randNum = Random.Range(-1, 2);
 				thisStage += randNum;
 			}
 		}
-		else if(cup0 < 900)
+		else if(cup < 900)
 		{
-			thisStage = 5 + (cup0-300)/120;
+			thisStage = 5 + (cup-300)/120;
 			int randNum = Random.Range(-1, 2);
 			thisStage += randNum;
 		}
 		else
 		{
-			thisStage = 10 + (cup0-900)/120;
+			thisStage = 10 + (cup-900)/120;
 			int randNum = Random.Range(-1, 2);
 			thisStage += randNum;
 			if(thisStage > 14)
@@ -483,8 +483,8 @@ public class BattleControlCenter : MonoBehaviour {
 				
 				Debug.Log("boss_stage: " + boss_stage);
 				
-				AiBluePrint AiBluePrint = new AiBluePrint(boss_stage, float.Parse(MyGameData.totalLevelData[MyGameData.currentChallengeLevel][3]), float.Parse(MyGameData.totalLevelData[MyGameData.currentChallengeLevel][2]), "data/boss/" + nameOfAICars[j]);
-				totalAiCar[waveIdx][j] = new AiCar(AiBluePrint, new Vector3(0, -20-j*10, 0), new Vector3(0, 0, 0), "AI_CARS_"+j, true);
+				AiBluePrint aiBluePrint = new AiBluePrint(boss_stage, float.Parse(MyGameData.totalLevelData[MyGameData.currentChallengeLevel][3]), float.Parse(MyGameData.totalLevelData[MyGameData.currentChallengeLevel][2]), "data/boss/" + nameOfAICars[j]);
+				totalAiCar[waveIdx][j] = new AiCar(aiBluePrint, new Vector3(0, -20-j*10, 0), new Vector3(0, 0, 0), "AI_CARS_"+j, true);
 				totalAiCar[waveIdx][j].car.SetActiveRecursively(false);
 				
 			}
