@@ -156,7 +156,7 @@ public class BattleControlCenter : MonoBehaviour {
 		// orient the car.
 		player.transform.localRotation = new Quaternion(0,0,0,0);
 		AssembleCenter.car.transform.localPosition = new Vector3(0,0,0);
-		AssembleCenter.car.transform.localRotation = new Quaternion(0,0,0,1);
+		AssembleCenter.car.transform.localRotation = Quaternion.identity;
 		
 		myCarControler = player.AddComponent("MyCarControler") as MyCarControler;
 		
@@ -193,7 +193,7 @@ public class BattleControlCenter : MonoBehaviour {
 		Vector3 carEluer = new Vector3(0, 180, 0);
 		
 		// The upper bound is exclusive, so 0..23 spans every entry of boosIDList (24 entries).
-		int whichBoss = UnityEngine.Random.Range(0,24);
+		int whichBoss = Random.Range(0,boosIDList.Length);
 		
 		Debug.Log("RANDOMNUM: " + whichBoss);
 		
@@ -424,7 +424,7 @@ public class BattleControlCenter : MonoBehaviour {
 		player.rigidbody.useGravity = true;
 		player.transform.localRotation = new Quaternion(0,0,0,0);
 		AssembleCenter.car.transform.localPosition = new Vector3(0,0,0);
-		AssembleCenter.car.transform.localRotation = new Quaternion(0,0,0,1);
+		AssembleCenter.car.transform.localRotation = Quaternion.identity;
 		
 		myCarControler = player.AddComponent("MyCarControler") as MyCarControler;
 		
